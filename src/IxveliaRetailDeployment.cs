@@ -1,0 +1,102 @@
+namespace NorbeVel
+{
+    using System;
+    using Microsoft.Win32;
+
+    public static class IxveliaRetailDeployment
+    {
+        public static bool IsExpressInstalled()
+        {
+            using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Microsoft SQL Server\"))
+            {
+                if (regKey == null)
+                {
+                    return false;
+                }
+
+                string[] strInstanceArray = regKey.GetSubKeyNames();
+
+                if (strInstanceArray.Length == 0)
+                {
+                    return false;
+                }
+
+                foreach (string instance in strInstanceArray)
+                {
+                    if (instance.StartsWith("MSSQL."))
+                    {
+                        using (RegistryKey instRegKey = regKey.OpenSubKey(instance.ToString() + @"\Setup\"))
+                        {
+                            if ((string)instRegKey.GetValue("Edition") == "Express Edition")
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                }
+            }
+
+            return false;
+        }
+
+        public static int EnumSQLInstances(ref string[] strInstanceArray, ref string[] strEditionArray, ref string[] strVersionArray)
+        {
+            using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Microsoft SQL Server\"))
+            {
+                if (regKey == null)
+                {
+                    return 0;
+                }
+
+                string[] registryInstanceArray = regKey.GetSubKeyNames();
+
+                if (registryInstanceArray.Length == 0)
+                {
+                    return 0;
+                }
+
+                int num = 0;
+
+                foreach (string instance in registryInstanceArray)
+                {
+                    if (instance.StartsWith("MSSQL."))
+                    {
+                        num += 1;
+                    }
+                }
+
+                strInstanceArray = new string[num];
+                strVersionArray = new string[num];
+                strEditionArray = new string[num];
+
+                int n = 0;
+
+                foreach (string instance in registryInstanceArray)
+                {
+                    if (instance.StartsWith("MSSQL."))
+                    {
+                        using (RegistryKey instRegKey = regKey.OpenSubKey(instance.ToString(), false))
+                        {
+                            strInstanceArray[n] = (string)instRegKey.GetValue("");
+                        }
+
+                        using (RegistryKey regKeySetup = regKey.OpenSubKey(instance.ToString() + @"\Setup\", false))
+                        {
+                            strEditionArray[n] = (string)regKeySetup.GetValue("Edition");
+                            strVersionArray[n] = (string)regKeySetup.GetValue("Version");
+                        }
+
+                        n += 1;
+                    }
+                }
+
+                return n;
+            }
+        }
+
+        public static bool ExistsSQLInstance(string strInstance, string strEdition, string strVersion)
+        {
+            return true;
+        }
+    }
+}

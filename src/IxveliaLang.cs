@@ -38,6 +38,7 @@ namespace NorbeVel
         public static void SetLang(Language ActiveLanguage)
         {
             _ResourceManager = getResourceManager(ActiveLanguage);
+            IxveliaLang.ActiveLanguage = ActiveLanguage;
         }
 
         public static string GetString(string Token)

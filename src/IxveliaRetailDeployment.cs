@@ -23,7 +23,7 @@ namespace NorbeVel
 
                 foreach (string instance in strInstanceArray)
                 {
-                    if (instance.StartsWith("MSSQL."))
+                    if (instance.StartsWith("MSSQL.", StringComparison.OrdinalIgnoreCase))
                     {
                         using (RegistryKey instRegKey = regKey.OpenSubKey(instance.ToString() + @"\Setup\"))
                         {
@@ -59,7 +59,7 @@ namespace NorbeVel
 
                 foreach (string instance in registryInstanceArray)
                 {
-                    if (instance.StartsWith("MSSQL."))
+                    if (instance.StartsWith("MSSQL.", StringComparison.OrdinalIgnoreCase))
                     {
                         num += 1;
                     }
@@ -73,7 +73,7 @@ namespace NorbeVel
 
                 foreach (string instance in registryInstanceArray)
                 {
-                    if (instance.StartsWith("MSSQL."))
+                    if (instance.StartsWith("MSSQL.", StringComparison.OrdinalIgnoreCase))
                     {
                         using (RegistryKey instRegKey = regKey.OpenSubKey(instance.ToString(), false))
                         {
@@ -96,7 +96,20 @@ namespace NorbeVel
 
         public static bool ExistsSQLInstance(string strInstance, string strEdition, string strVersion)
         {
-            return true;
+            string[] instances = null;
+            string[] editions = null;
+            string[] versions = null;
+            int count = EnumSQLInstances(ref instances, ref editions, ref versions);
+
+            for (int n = 0; n < count; ++n)
+            {
+                if (instances[n] == strInstance && editions[n] == strEdition && versions[n] == strVersion)
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
     }
 }

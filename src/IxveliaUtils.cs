@@ -174,14 +174,14 @@ namespace NorbeVel {
 			// the resulting capitals, so "καφές" ends as "ΚΑΦΕΣ".
 			result = result.ToUpper();
 			result = result.Replace("Ϊ", "Ι");
-			result = result.Replace("Ϋ", "Y");
+			result = result.Replace("Ϋ", "Υ");
 			result = result.Replace("Ά", "Α");
 			result = result.Replace("Έ", "Ε");
 			result = result.Replace("Ύ", "Υ");
 			result = result.Replace("Ί", "Ι");
 			result = result.Replace("Ό", "Ο");
 			result = result.Replace("Ή", "Η");
-			result = result.Replace("Ύ", "Υ");
+			result = result.Replace("Ώ", "Ω");
 			return result;
 		}
 

@@ -215,4 +215,16 @@ namespace NorbeVel {
 			return tuple;
 		}
 	}
+
+	/// <summary>
+	/// Static class for Tuple&lt;T1,T2,T3,T4&gt;.
+	/// </summary>
+	internal static class Tuple {
+		/// <summary>
+		/// Combines four hash codes into one, so that the same hashes in another order give another result.
+		/// </summary>
+		public static int CombineHashCodes(int h1, int h2, int h3, int h4) {
+			return unchecked(((h1 * 31 + h2) * 31 + h3) * 31 + h4);
+		}
+	}
 }

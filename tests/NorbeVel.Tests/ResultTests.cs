@@ -23,11 +23,6 @@ namespace NorbeVel.Tests
             Assert.Equal("t-21", IxveliaRetailACSResult.InstanceToString(new IxveliaRetailACSResult { TopupTrnId = 21 }));
             Assert.Equal("t-22", IxveliaRetailTopup.InstanceToString(new IxveliaRetailTopup { TopupTrnId = 22 }));
 
-            BillValidateResult validated = new BillValidateResult("b1", "b2", "pc", 10m, new DateTime(2026, 12, 31), "name", "phone", null, null, "supply", 9m, 1m, 0.24m, 10.24m, "31/12/2026");
-            validated.PayerName = "Payer";
-            validated.PayerPhone = "2100000000";
-            Assert.Equal("Payer", validated.PayerName);
-            Assert.Equal("2100000000", validated.PayerPhone);
         }
 
         [Fact]

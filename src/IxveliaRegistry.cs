@@ -22,14 +22,15 @@ namespace NorbeVel
         {
             try
             {
-                RegistryKey subKey = Registry.CurrentUser.OpenSubKey(path);
-
-                if (subKey == null)
+                using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(path))
                 {
-                    return defaultValue;
-                }
+                    if (subKey == null)
+                    {
+                        return defaultValue;
+                    }
 
-                return subKey.GetValue(key, defaultValue, RegistryValueOptions.DoNotExpandEnvironmentNames);
+                    return subKey.GetValue(key, defaultValue, RegistryValueOptions.DoNotExpandEnvironmentNames);
+                }
             }
 
             catch
@@ -42,11 +43,12 @@ namespace NorbeVel
         {
             try
             {
-                RegistryKey subKey = Registry.CurrentUser.CreateSubKey(path);
-
-                if (subKey != null)
+                using (RegistryKey subKey = Registry.CurrentUser.CreateSubKey(path))
                 {
-                    subKey.SetValue(key, value, valueKind);
+                    if (subKey != null)
+                    {
+                        subKey.SetValue(key, value, valueKind);
+                    }
                 }
             }
             catch
@@ -570,14 +572,15 @@ namespace NorbeVel
         {
             try
             {
-                RegistryKey subKey = Registry.CurrentUser.OpenSubKey(path, true);
-
-                if (subKey == null)
+                using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(path, true))
                 {
-                    return;
-                }
+                    if (subKey == null)
+                    {
+                        return;
+                    }
 
-                subKey.DeleteValue(key, false);
+                    subKey.DeleteValue(key, false);
+                }
             }
             catch
             {

@@ -27,7 +27,7 @@ namespace NorbeVel
                     {
                         using (RegistryKey instRegKey = regKey.OpenSubKey(instance.ToString() + @"\Setup\"))
                         {
-                            if ((string)instRegKey.GetValue("Edition") == "Express Edition")
+                            if (instRegKey != null && (string)instRegKey.GetValue("Edition") == "Express Edition")
                             {
                                 return true;
                             }
@@ -82,8 +82,8 @@ namespace NorbeVel
 
                         using (RegistryKey regKeySetup = regKey.OpenSubKey(instance.ToString() + @"\Setup\", false))
                         {
-                            strEditionArray[n] = (string)regKeySetup.GetValue("Edition");
-                            strVersionArray[n] = (string)regKeySetup.GetValue("Version");
+                            strEditionArray[n] = regKeySetup == null ? null : (string)regKeySetup.GetValue("Edition");
+                            strVersionArray[n] = regKeySetup == null ? null : (string)regKeySetup.GetValue("Version");
                         }
 
                         n += 1;

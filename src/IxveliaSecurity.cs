@@ -24,18 +24,20 @@ namespace NorbeVel
         {
             var textAsBytes = Encoding.UTF8.GetBytes(text);
 
-            HashAlgorithm algorithm = (HashAlgorithm)CryptoConfig.CreateFromName(algorithmName);
-            if (algorithm == null)
+            using (HashAlgorithm algorithm = (HashAlgorithm)CryptoConfig.CreateFromName(algorithmName))
             {
-                throw new IxveliaException("Can't create algorithm " + algorithmName, MethodBase.GetCurrentMethod());
+                if (algorithm == null)
+                {
+                    throw new IxveliaException("Can't create algorithm " + algorithmName, MethodBase.GetCurrentMethod());
+                }
+
+                var hashAsBytes = algorithm.ComputeHash(textAsBytes);
+
+                string result = Convert.ToBase64String(hashAsBytes);
+                result += new string('=', passwordLength - result.Length);
+                result = result.Substring(0, passwordLength);
+                return result;
             }
-
-            var hashAsBytes = algorithm.ComputeHash(textAsBytes);
-
-            string result = Convert.ToBase64String(hashAsBytes);
-            result += new string('=', passwordLength - result.Length);
-            result = result.Substring(0, passwordLength);
-            return result;
         }
     }
 }

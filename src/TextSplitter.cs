@@ -233,7 +233,10 @@ namespace NorbeVel
                 if (builder.IsDirty)
                 {
                     var tempText = builder.Text.TrimEnd();
-                    result.Add(tempText, measureString(tempText));
+                    if (tempText.Length > 0)
+                    {
+                        result.Add(tempText, measureString(tempText));
+                    }
                     builder.Clear();
                 }
 
@@ -415,7 +418,10 @@ namespace NorbeVel
                 // the word doesn't fit into the current line, so it starts from a new line
                 if (builder.IsDirty)
                 {
-                    result.Add(builder.Text.TrimEnd());
+                    if (builder.Text.Trim().Length > 0)
+                    {
+                        result.Add(builder.Text.TrimEnd());
+                    }
                     builder.Clear();
                 }
 

@@ -418,9 +418,10 @@ namespace NorbeVel
                 // the word doesn't fit into the current line, so it starts from a new line
                 if (builder.IsDirty)
                 {
-                    if (builder.Text.Trim().Length > 0)
+                    var tempText = builder.Text.TrimEnd();
+                    if (tempText.Length > 0)
                     {
-                        result.Add(builder.Text.TrimEnd());
+                        result.Add(tempText);
                     }
                     builder.Clear();
                 }

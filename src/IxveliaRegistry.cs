@@ -639,7 +639,7 @@ namespace NorbeVel
                 Mask = mask;
 
                 byte[] emptyBytes = GetNullBytes(16);
-                HorBytes(emptyBytes, mask.ToByteArray(), 0, 16);
+                XorBytes(emptyBytes, mask.ToByteArray(), 0, 16);
                 Empty = new Guid(emptyBytes);
             }
 
@@ -709,7 +709,7 @@ namespace NorbeVel
                     }
 
                     byte[] bytes = registryGuid.ToByteArray();
-                    HorBytes(bytes, Mask.ToByteArray(), item.ByteIndex, item.BytesCount);
+                    XorBytes(bytes, Mask.ToByteArray(), item.ByteIndex, item.BytesCount);
                     byte[] retBytes = new byte[item.BytesCount];
                     Array.Copy(bytes, item.ByteIndex, retBytes, 0, item.BytesCount);
 
@@ -736,7 +736,7 @@ namespace NorbeVel
                     byte[] registryBytes = registryGuid.ToByteArray();
 
                     Array.Copy(bytes, 0, registryBytes, item.ByteIndex, item.BytesCount);
-                    HorBytes(registryBytes, Mask.ToByteArray(), item.ByteIndex, item.BytesCount);
+                    XorBytes(registryBytes, Mask.ToByteArray(), item.ByteIndex, item.BytesCount);
 
                     registryGuid = new Guid(registryBytes);
                     IxveliaRegistry.SetGuid_Base(RegistryPath, MasterKey, registryGuid);
@@ -772,7 +772,7 @@ namespace NorbeVel
                 return emptyBytes;
             }
 
-            static void HorBytes(byte[] bytes, byte[] bytesMask, int startIndex, int length)
+            static void XorBytes(byte[] bytes, byte[] bytesMask, int startIndex, int length)
             {
                 for (int n = startIndex; n < startIndex + length; ++n)
                 {

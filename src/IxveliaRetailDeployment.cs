@@ -25,7 +25,7 @@ namespace NorbeVel
                 {
                     if (instance.StartsWith("MSSQL.", StringComparison.OrdinalIgnoreCase))
                     {
-                        using (RegistryKey instRegKey = regKey.OpenSubKey(instance.ToString() + @"\Setup\"))
+                        using (RegistryKey instRegKey = regKey.OpenSubKey(instance + @"\Setup\"))
                         {
                             if (instRegKey != null && (string)instRegKey.GetValue("Edition") == "Express Edition")
                             {
@@ -75,12 +75,12 @@ namespace NorbeVel
                 {
                     if (instance.StartsWith("MSSQL.", StringComparison.OrdinalIgnoreCase))
                     {
-                        using (RegistryKey instRegKey = regKey.OpenSubKey(instance.ToString(), false))
+                        using (RegistryKey instRegKey = regKey.OpenSubKey(instance, false))
                         {
                             strInstanceArray[n] = (string)instRegKey.GetValue("");
                         }
 
-                        using (RegistryKey regKeySetup = regKey.OpenSubKey(instance.ToString() + @"\Setup\", false))
+                        using (RegistryKey regKeySetup = regKey.OpenSubKey(instance + @"\Setup\", false))
                         {
                             strEditionArray[n] = regKeySetup == null ? null : (string)regKeySetup.GetValue("Edition");
                             strVersionArray[n] = regKeySetup == null ? null : (string)regKeySetup.GetValue("Version");

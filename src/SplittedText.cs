@@ -170,7 +170,7 @@ namespace NorbeVel
         /// </summary>
         IEnumerator<SplittedTextLine> IEnumerable<SplittedTextLine>.GetEnumerator()
         {
-            return ((IEnumerable<SplittedTextLine>)items).GetEnumerator();
+            return items.GetEnumerator();
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace NorbeVel
         /// </summary>
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return ((IEnumerable<SplittedTextLine>)items).GetEnumerator();
+            return items.GetEnumerator();
         }
 
         /// <summary>

@@ -205,15 +205,13 @@ namespace NorbeVel {
 		/// <param name="LineSize">Line size.</param>
 		/// <param name="s">Text to center.</param>
 		public static string PadCenter(int LineSize, string s) {
-			string PadCenter = string.Empty;		
 			// Integer division drops an odd leftover space. For LineSize 10 and "abc", PadSize is
 			// 3 and the result is "   abc", seven characters long; no padding is added on the
 			// right.
 			int PadSize = (LineSize - s.Length) / 2;
 			// When s is longer than a non-negative LineSize, PadSize is negative and the total
 			// width falls below s.Length, so PadLeft returns s unchanged. A null s throws above.
-			PadCenter = s.PadLeft(PadSize + s.Length,' ');
-			return PadCenter;
+			return s.PadLeft(PadSize + s.Length,' ');
 		}
 
 		/// <summary>
@@ -246,7 +244,6 @@ namespace NorbeVel {
 		///  Converts a WMI DateTime String to DateTime value
 		/// </summary>
 		public static DateTime WMIDateStringToDate(string WMIDate) {
-			DateTime oDate;  
 			// Reads fixed positions of a DMTF string: characters 0-3 are the year, 4-5 the month,
 			// 6-7 the day, 8-9 the hour, 10-11 the minute and 12-13 the second. Fractions and the
 			// UTC offset after them are ignored, and the result has DateTimeKind.Unspecified. A
@@ -257,8 +254,7 @@ namespace NorbeVel {
 			int iHour = Int32.Parse(WMIDate.Substring(8, 2));
 			int iMinute = Int32.Parse(WMIDate.Substring(10, 2));
 			int iSecond = Int32.Parse(WMIDate.Substring(12, 2));
-			oDate = new DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond);
-			return oDate;
+			return new DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond);
 		}
 
 		/// <summary>
@@ -308,8 +304,7 @@ namespace NorbeVel {
 			byte[] inputBytes = Encoding.UTF8.GetBytes(text);
 			// MD5 always yields 16 bytes. Because the text is lowercased first, "Abc" and "abc"
 			// hash alike, and a null text hashes like an empty string.
-			byte[] hashBytes = MD5.Create().ComputeHash(inputBytes);
-			return hashBytes;
+			return MD5.Create().ComputeHash(inputBytes);
 		}
 
 		/// <summary>

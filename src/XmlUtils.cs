@@ -253,8 +253,7 @@ namespace NorbeVel {
 					fontStyle = fontStyle | styleValue;
 				}
 				// The caller owns the returned Font and is responsible for disposing it.
-				var font = new Font(fontName, fontSize, fontStyle);
-				return font;
+				return new Font(fontName, fontSize, fontStyle);
 			} catch {
 				throw GetParsingErrorException(stringValue, name, node, typeof(Font));
 			}
